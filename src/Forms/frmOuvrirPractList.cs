@@ -2,18 +2,14 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
-using QuabeLix.Model;
 using QuabeLix.Version ;
-using QuabeLix.DB ;
 using QuabeLix.Utils;
 using QuabeLix.App_Manager;
 using QuabeLix.DrawTools;
 using QuabeLix.DrawTools.Draw;
-using QuabeLix.DrawTools.Manager;
 using QuabeLix.Exceptions;
 using QuabeLix.Practices.Events;
 using System.Drawing.Imaging;
-using QuabeLix.Tutorial.Forms;
 using DevExpress.XtraEditors;
 
 namespace QuabeLix.Practices.Forms

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using QuabeLix.Utils;
-using QuabeLix.DBUtils;
 
 namespace QuabeLix.Practices.Forms
 {

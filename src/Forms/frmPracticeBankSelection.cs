@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
 using QuabeLix.Utils;
-using QuabeLix.Practices.Databases;
 using DevExpress.XtraGrid.Columns;
-using QuabeLix.Practices.Entities;
 
 
 namespace QuabeLix.Practices.Forms

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
-using Tutorial;
+using QuabeLix.DrawTools.Draw;
 using QuabeLix.Version;
 using QuabeLix.Utils;
 using QuabeLix.Exceptions;
@@ -923,7 +923,7 @@ namespace QuabeLix.Practices.Forms
 			if (this.dvDrillList1.SelectedRowsCount > 0)
 			{
 				// The preview uses the focused row, which may not be one of several selected rows.
-				PracticeModel Practice = PracticeBanksDB.readPractice(long.Parse(dvDrillList1.GetDataRow(dvDrillList1.FocusedRowHandle)["PR_ID"].ToString()));
+				SeanceEntrainement Practice = PracticeBanksDB.readPractice(long.Parse(dvDrillList1.GetDataRow(dvDrillList1.FocusedRowHandle)["PR_ID"].ToString()));
 
 				frmPracticePreview frm = new frmPracticePreview(Practice);
 				frm.ShowDialog();
@@ -939,7 +939,7 @@ namespace QuabeLix.Practices.Forms
 			}
 			if (this.dvDrillList2.SelectedRowsCount > 0)
 			{
-				PracticeModel Practice = PracticeBanksDB.readPractice(long.Parse(dvDrillList2.GetDataRow(dvDrillList2.FocusedRowHandle)["PR_ID"].ToString()));
+				SeanceEntrainement Practice = PracticeBanksDB.readPractice(long.Parse(dvDrillList2.GetDataRow(dvDrillList2.FocusedRowHandle)["PR_ID"].ToString()));
 
 				frmPracticePreview frm = new frmPracticePreview(Practice);
 				frm.ShowDialog();

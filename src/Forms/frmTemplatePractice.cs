@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Data;
 using QuabeLix.DrawTools.Draw;
-using QuabeLix.Exception;
+using QuabeLix.Exceptions;
 using QuabeLix.Version;
 using QuabeLix.Utils;
 using QuabeLix.Utils.Enums;
@@ -244,13 +244,13 @@ namespace QuabeLix.Practices.Forms {
                     this.seance.Module = row["PT_Module"].ToString();
 
                     // on charge le logo qu'il n'est pas sauvegardé dans le fichier
-                    if (this.seance.entete.Sequence.leftLogo != null && this.seance.entete.Sequence.leftLogo.Image == null) {
-                        this.seance.entete.Sequence.leftLogo.TemplateLogoImage = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"));
+                    if (this.seance.Entete.Sequence.leftLogo != null && this.seance.Entete.Sequence.leftLogo.Image == null) {
+                        this.seance.Entete.Sequence.leftLogo.TemplateLogoImage = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"));
                         // The scale is reset for the newly loaded image.
-                        this.seance.entete.Sequence.leftLogo.ImgScale = 100;
-                    } else if (this.seance.entete.Sequence.leftLogo == null && this.seance.entete.Sequence.rightLogo != null && this.seance.entete.Sequence.rightLogo.Image == null) {
-                        this.seance.entete.Sequence.rightLogo.TemplateLogoImage = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"));
-                        this.seance.entete.Sequence.rightLogo.ImgScale = 100;
+                        this.seance.Entete.Sequence.leftLogo.ImgScale = 100;
+                    } else if (this.seance.Entete.Sequence.leftLogo == null && this.seance.Entete.Sequence.rightLogo != null && this.seance.Entete.Sequence.rightLogo.Image == null) {
+                        this.seance.Entete.Sequence.rightLogo.TemplateLogoImage = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"));
+                        this.seance.Entete.Sequence.rightLogo.ImgScale = 100;
                     }
 
                     // Remembers this template as the last one opened.
