@@ -1043,7 +1043,7 @@ namespace QuabeLix.Practices
 		/// <param name="sFilename"></param>
 		public static void ExportPractice(long id, string sFilename)
 		{
-			string tth = id.ToString()+PRACTICE_EXTENSION;
+			string tth = PracticesPrefs.PracticesPath+"\\"+id.ToString()+PRACTICE_EXTENSION;
 			PracticeItem practice = getPracticeInfo(id);
 
 			ZipPractice(tth, practice, sFilename, false);

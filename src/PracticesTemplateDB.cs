@@ -9,6 +9,7 @@ using QuabeLix.Utils;
 using QuabeLix.Exceptions;
 using QuabeLix.Version;
 using QuabeLix.App_Manager;
+using Enums = QuabeLix.Utils.Enums;
 
 namespace QuabeLix.Practices
 {

@@ -12,7 +12,6 @@ namespace QuabeLix.Practices.Forms
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
-    using DevExpress.XtraGrid.Views.Layout;
     using QuabeLix.Utils;
     using QuabeLix.App_Manager;
     using QuabeLix.Version;

@@ -14,10 +14,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Registrator;
-using DevExpress.XtraGrid.Drawing;
 
 namespace QuabeLix.Practices.Forms {
     /// <summary>
