@@ -29,7 +29,7 @@ namespace Example
 				case "open":
 					frmOuvrirPractList open = new frmOuvrirPractList(BigBoss.CurrentPracticeBankID);
 					open.onPracticeOpen += delegate(SeanceEntrainement se) { Console.WriteLine(se.ID + "\t" + se.Title + "\t" + se.NBDrills); };
-					open.ShowDialog();
+					Application.Run(open);
 					break;
 				case "preview":
 					new frmPracticePreview(PracticeBanksDB.readPractice(long.Parse(args[1]))).ShowDialog();
