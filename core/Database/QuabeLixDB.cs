@@ -110,8 +110,10 @@ namespace QuabeLix.Database
 				LastID = newIDs[i];
 			}
 
+			// A table without changes is left alone: accepting would reset the lists bound to it.
 			foreach(string name in tableNames)
-				ds.Tables[name].AcceptChanges();
+				if(ds.Tables[name].GetChanges() != null)
+					ds.Tables[name].AcceptChanges();
 		}
 
 		/// <summary>
