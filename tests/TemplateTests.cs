@@ -36,7 +36,7 @@ namespace Practices.Tests
 				Assert.Equal(18, sports.CheckedItems.Count);
 				Assert.True(save.Enabled);
 				Ui.Click(form, "btClearAll");
-				Assert.Equal(0, sports.CheckedItems.Count);
+				Assert.Empty(sports.CheckedItems);
 				Assert.False(save.Enabled);
 				sports.SetItemChecked(4, true);
 				Application.DoEvents();
