@@ -29,10 +29,10 @@ namespace QuabeLix.Practices
         public PracticeBankItem(string title)
         {
             pTitle = title;
-            // Builds the ID from the local time with unpadded month, day and 12-hour hour. For
-            // example, 5 March 2024 at 2:07:09.12 PM gives "24" "3" "5" "2" "07" "09" "12", which
-            // parses to 24352070912.
-            pID = Int64.Parse(System.DateTime.Now.ToString("yyMdhmmssff"));
+            // Builds the ID from the local time with padded month and day and the 24-hour hour. For
+            // example, 5 March 2024 at 2:07:09.12 PM gives "24" "03" "05" "14" "07" "09" "12",
+            // which parses to 24030514070912.
+            pID = Int64.Parse(System.DateTime.Now.ToString("yyMMddHHmmssff"));
             init();
         }
         /// <summary>

@@ -27,11 +27,10 @@ namespace QuabeLix.Practices
         public PracticeItem(string title)
         {
             pTitle = title;
-            // The ID is the current local time formatted as year, month, day, 12-hour hour,
-            // minutes, seconds and hundredths, so 5 March at 2:07:09.45 in year 24 gives 24531407
-            // 0945 joined as 245314070945. Morning and afternoon hours give the same digits, and
-            // two items made within one hundredth of a second share an ID.
-            pID = long.Parse(DateTime.Now.ToString("yyMdhmmssff"));
+            // The ID is the current local time formatted as year, month, day, 24-hour hour,
+            // minutes, seconds and hundredths, each padded, so 5 March 2024 at 14:07:09.45 gives
+            // 24030514070945. Two items made within one hundredth of a second share an ID.
+            pID = long.Parse(DateTime.Now.ToString("yyMMddHHmmssff"));
         }
 
         public PracticeItem(long id, string title)

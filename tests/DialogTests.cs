@@ -154,6 +154,29 @@ namespace Practices.Tests
 		}
 
 		[Fact]
+		public void ListsFollowTheProgramsSportOnlyWhileOpen()
+		{
+			long bank = Fresh("Bank A")[0];
+			Form[] forms = { Ui.Show(new frmOuvrirPractList(bank)), Ui.Show(new frmDeletePract()) };
+			try
+			{
+				QuabelixVersion.progSport = new SportInfo(TypeSubSports.HANDBALL);
+				foreach (Form form in forms)
+				{
+					Assert.Equal(SportStrings.GetSubSportString(TypeSubSports.HANDBALL), Ui.Field<RadioGroup>(form, "rgSportSelect").Properties.Items[0].Description);
+					form.Close();
+				}
+				QuabelixVersion.progSport = new SportInfo(TypeSubSports.BASKETBALL);
+				foreach (Form form in forms)
+					Assert.Equal(SportStrings.GetSubSportString(TypeSubSports.HANDBALL), Ui.Field<RadioGroup>(form, "rgSportSelect").Properties.Items[0].Description);
+			}
+			finally
+			{
+				QuabelixVersion.progSport = new SportInfo(TypeSubSports.BASKETBALL);
+			}
+		}
+
+		[Fact]
 		public void PreviewScrollsWhenTheSessionIsTallerThanTheWindowAndClosesOnEscape()
 		{
 			SeanceEntrainement seance = Sample("Preview");
@@ -362,9 +385,9 @@ namespace Practices.Tests
 		public void MergeMovesEveryPracticeIntoTheFocusedBank()
 		{
 			long[] banks = Fresh("Bank A", "Bank B", "Bank C");
-			Save(banks[0], "One");
+			long replaced = Save(banks[0], "One");
 			Save(banks[1], "Two");
-			long clash = Save(banks[2], "One");
+			long moved = Save(banks[2], "One");
 			using (Modals modals = new Modals(Modals.Answer(DialogResult.Yes)))
 			using (frmPracticeBankSelect form = Ui.Show(new frmPracticeBankSelect()))
 			{
@@ -377,7 +400,8 @@ namespace Practices.Tests
 			}
 			Assert.Equal(1, PracticeBanksDB.count());
 			Assert.Equal("One,Two", Titles(banks[0]));
-			Assert.False(File.Exists(PracticeFile(clash)));
+			Assert.Equal(banks[0], PracticeBanksDB.getPracticeInfo(moved).BankID);
+			Assert.False(PracticeBanksDB.validatePractice(replaced) || File.Exists(PracticeFile(replaced)));
 		}
 
 		[Fact]

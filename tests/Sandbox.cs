@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using QuabeLix.App_Manager;
+using QuabeLix.Database;
 using QuabeLix.DrawTools.Draw;
 using QuabeLix.Practices;
 using QuabeLix.Utils;
@@ -22,7 +23,7 @@ namespace Practices.Tests
 	{
 		private static readonly string[] keys = { "Software\\QuabeLix\\Machine", "Software\\QuabeLix\\User" };
 		private readonly Dictionary<string, Dictionary<string, object>> saved = new Dictionary<string, Dictionary<string, object>>();
-		public readonly string Folder = Path.Combine(Path.GetTempPath(), "practices-tests-" + Guid.NewGuid().ToString("N"));
+		private static readonly string root = Path.Combine(Path.GetTempPath(), "practices-tests-" + Guid.NewGuid().ToString("N"));
 
 		public Sandbox()
 		{
@@ -31,11 +32,21 @@ namespace Practices.Tests
 				using (RegistryKey key = Registry.CurrentUser.CreateSubKey(name))
 					saved[name] = key.GetValueNames().ToDictionary(v => v, v => key.GetValue(v));
 			}
-			UtilsPref.setMachinePref("UserDataFolder", Folder);
-			UtilsPref.setMachinePref("QuabeLixDBPath", Path.Combine(Folder, "test.db3"));
-			UtilsPref.setMachinePref("PracticesPath", Directory.CreateDirectory(Path.Combine(Folder, "PracticeDB")).FullName);
-			UtilsPref.setMachinePref("PracticesTemplatePath", Directory.CreateDirectory(Path.Combine(Folder, "PracticeTemplate")).FullName);
 			UtilsPref.setMachinePref("progSport", "BASKETBALL");
+			NewFolders();
+		}
+
+		/// <summary>
+		/// Points the user data folder, the database file, PracticesPath and PracticesTemplatePath
+		/// at new folders.
+		/// </summary>
+		private static void NewFolders()
+		{
+			string folder = Path.Combine(root, Guid.NewGuid().ToString("N"));
+			UtilsPref.setMachinePref("UserDataFolder", folder);
+			UtilsPref.setMachinePref("QuabeLixDBPath", Path.Combine(folder, "test.db3"));
+			UtilsPref.setMachinePref("PracticesPath", Directory.CreateDirectory(Path.Combine(folder, "PracticeDB")).FullName);
+			UtilsPref.setMachinePref("PracticesTemplatePath", Directory.CreateDirectory(Path.Combine(folder, "PracticeTemplate")).FullName);
 		}
 
 		public void Dispose()
@@ -50,17 +61,20 @@ namespace Practices.Tests
 						key.SetValue(value.Key, value.Value);
 				}
 			}
-			Directory.Delete(Folder, true);
+			Directory.Delete(root, true);
 		}
 
 		/// <summary>
-		/// Empties the banks and templates, puts the editions back in the unpaid state, then
-		/// creates the banks named, returning their IDs.
+		/// Starts on new folders and a new database without banks, the editions in the unpaid
+		/// state and no dialog left following the sport, then creates the banks named, returning
+		/// their IDs.
 		/// </summary>
 		public static long[] Fresh(params string[] banks)
 		{
+			NewFolders();
+			QuabeLixDB.Reset();
 			PracticeBanksDB.ClearAll();
-			PracticesTemplateDB.ClearAll();
+			typeof(BigBoss).GetField("mainSportChangedEvent", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			BigBoss.ProEdition = false;
 			BigBoss.DemoMode = true;
 			BigBoss.GoalieDrillAddIn = false;

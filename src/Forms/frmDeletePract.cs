@@ -335,6 +335,7 @@ namespace QuabeLix.Practices.Forms
         private void frmDeletePract_Closed(object sender, System.EventArgs e)
         {
             GlobalPrefs.saveFormConfig(this);
+            BigBoss.mainSportChangedEvent -= new System.EventHandler(this.BigBoss_SportChanged);
         }
 
         private void frmDeletePract_SizeChanged(object sender, System.EventArgs e)

@@ -99,8 +99,7 @@ namespace QuabeLix.Practices.Forms
 			colNBDrills.Width = Math.Max(ColumnsWidth[0].numDrills, 10);
 			colSubSport.Width = Math.Max(ColumnsWidth[0].subSport, 10);
 
-			// This static subscription is not removed in Dispose, so the event keeps the form
-			// reachable and can call into it after it is closed.
+			// This static subscription is removed when the form closes.
 			BigBoss.mainSportChangedEvent += new System.EventHandler(this.BigBoss_SportChanged);
 
 			Application.DoEvents();
@@ -467,6 +466,7 @@ namespace QuabeLix.Practices.Forms
 		private void frmOuvrirPractList_Closed(object sender, System.EventArgs e)
 		{
             GlobalPrefs.saveFormConfig(this);
+			BigBoss.mainSportChangedEvent -= new System.EventHandler(this.BigBoss_SportChanged);
 			Application.DoEvents();
 		}
 		#endregion

@@ -414,6 +414,9 @@ namespace QuabeLix.Practices.Forms
 							if (doptr)
 							{
 							    //Move Practice
+								// The practice of the same title in the kept bank gives way first.
+								if (counter > -1)
+									PracticeBanksDB.delPractice(counter);
 								PracticeBanksDB.movePractice(long.Parse(dtvPracticeFrom[j]["PR_ID"].ToString()),bankToKeep);
 								Application.DoEvents();
 							}
