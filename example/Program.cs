@@ -24,11 +24,13 @@ namespace Example
 			switch (args.Length > 0 ? args[0] : "")
 			{
 				case "save":
-					new frmSavePract(PracticeBanksDB.readPracticeXML(File.ReadAllText(args[1]))).ShowDialog();
+					if (new frmSavePract(PracticeBanksDB.readPracticeXML(File.ReadAllText(args[1]))).ShowDialog() == DialogResult.Retry)
+						Console.WriteLine("online bank");
 					break;
 				case "open":
 					frmOuvrirPractList open = new frmOuvrirPractList(BigBoss.CurrentPracticeBankID);
 					open.onPracticeOpen += delegate(SeanceEntrainement se) { Console.WriteLine(se.ID + "\t" + se.Title + "\t" + se.NBDrills); };
+					open.RemoteRequest += delegate { Console.WriteLine("online bank"); };
 					Application.Run(open);
 					break;
 				case "preview":

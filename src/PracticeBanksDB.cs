@@ -603,9 +603,8 @@ namespace QuabeLix.Practices
 				zip.NewZip(file);
 			}
 
-			// The XML is encoded with the system default code page, so the bytes depend on the
-			// machine that writes them.
-			byte[] toWrite = System.Text.Encoding.Default.GetBytes(practice.toXML());
+			// The XML is encoded as windows-1258, the charset its readers decode.
+			byte[] toWrite = System.Text.Encoding.GetEncoding("windows-1258").GetBytes(practice.toXML());
 				
 
 			zip.AppendData( practice.ID.ToString() ,  toWrite);

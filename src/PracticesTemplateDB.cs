@@ -95,9 +95,7 @@ namespace QuabeLix.Practices
                 string sFileName = id.ToString() + PracticesTemplateDB.PRACTICE_EXTENSION;
 
                 myZip.OpenZip(PracticesPrefs.PracticesTemplatePath + "\\" + sFileName);
-                // The text is decoded as windows-1258, while WritePractice encodes it with
-                // Encoding.Default, so non-ASCII text round-trips only when the system code page
-                // matches.
+                // The text is decoded as windows-1258, the charset WritePractice encodes it with.
                 string uz = myZip.FirstEntry().UnzipToString(0, "windows-1258");
                 myZip.CloseZip();
 
@@ -191,7 +189,7 @@ namespace QuabeLix.Practices
             string sFileName = practice.ID.ToString() + PracticesTemplateDB.PRACTICE_EXTENSION;
 
             myZip.NewZip(PracticesPrefs.PracticesTemplatePath + "\\" + sFileName);
-            byte[] content = System.Text.Encoding.Default.GetBytes(practice.toXML());
+            byte[] content = System.Text.Encoding.GetEncoding("windows-1258").GetBytes(practice.toXML());
             // The single entry is named after the ID; readers take the first entry regardless of
             // its name.
             myZip.AppendData(practice.ID.ToString(), content);

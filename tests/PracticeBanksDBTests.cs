@@ -199,6 +199,18 @@ namespace Practices.Tests
 		}
 
 		[Fact]
+		public void AccentedTitlesComeBackTheSameFromPracticesAndTemplates()
+		{
+			long bank = Fresh("Bank A")[0];
+			string title = "\u00C9chauffement \u00E0 deux";
+			long id = Save(bank, title);
+			PracticesTemplateDB.saveTemplatePractice(Sample(title));
+
+			Assert.Equal(title, PracticeBanksDB.readPractice(id, false).Title);
+			Assert.Equal(title, PracticesTemplateDB.readTemplate(PracticesTemplateDB.FindID(title)).Title);
+		}
+
+		[Fact]
 		public void ClearAllEmptiesBanksPracticesAndTemplatesInTheFile()
 		{
 			long bank = Fresh("Bank A")[0];
