@@ -189,11 +189,12 @@ namespace QuabeLix.Practices
 
 				dtDB.Tables["tblPracticeBanks"].Rows.Add(row);
 
+				// The bank row must be saved before QuabeLixDB.LastID is read; updatePractices
+				// then stores the practice rows under that database ID.
+				save();
+				BKpractice.ID = QuabeLixDB.LastID;
 				updatePractices(BKpractice);
 				save();
-				// The bank ID is read from LastID only after updatePractices has stored the
-				// practice rows with the old BKpractice.ID.
-				BKpractice.ID = QuabeLixDB.LastID;
 
 				if(onPracticeBanksChanged != null)
 					onPracticeBanksChanged();
@@ -1029,7 +1030,10 @@ namespace QuabeLix.Practices
 		/// <returns></returns>
 		public static string ExportPracticeToTempFile(long id)
 		{
-			string fileTmp = Path.GetTempFileName()+".dde";
+			string emptyTmp = Path.GetTempFileName();
+			// The empty file made to reserve the name is not the export; it is removed.
+			File.Delete(emptyTmp);
+			string fileTmp = emptyTmp+".dde";
 			ExportPractice(id, fileTmp);
 			return fileTmp;
 		}

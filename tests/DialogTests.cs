@@ -68,6 +68,18 @@ namespace Practices.Tests
 		}
 
 		[Fact]
+		public void SaveDialogStaysOpenWhenNoBankIsSelected()
+		{
+			Fresh();
+			using (frmSavePract form = Ui.Show(new frmSavePract(Sample("Passing"))))
+			{
+				Ui.Click(form, "cmdSave");
+				Assert.NotEqual(DialogResult.OK, form.DialogResult);
+			}
+			Assert.Equal(0, PracticeBanksDB.countPractice());
+		}
+
+		[Fact]
 		public void OpenListReadsEachSelectedPracticeAndCountsDown()
 		{
 			long bank = Fresh("Bank A")[0];
@@ -90,6 +102,16 @@ namespace Practices.Tests
 				Assert.Equal("Two", form.getResult().Title);
 			}
 			Assert.Equal(bank, PracticesPrefs.LastPracticeBankID);
+		}
+
+		[Fact]
+		public void OpenListStartsOnTheBankAskedFor()
+		{
+			long[] banks = Fresh("Bank A", "Bank B");
+			BigBoss.ProEdition = true;
+			using (frmOuvrirPractList form = Ui.Show(new frmOuvrirPractList(banks[1])))
+				Assert.Equal(banks[1], Ui.Field<ComboBox>(form, "cmbBank").SelectedValue);
+			Assert.Equal(banks[1], PracticesPrefs.LastPracticeBankID);
 		}
 
 		[Fact]
@@ -282,6 +304,24 @@ namespace Practices.Tests
 			Assert.False(File.Exists(PracticeFile(one)) || File.Exists(PracticeFile(three)));
 		}
 
+		[Fact]
+		public void DeleteDialogTellsOfAFailedDeleteAndReloadsTheList()
+		{
+			long bank = Fresh("Bank A")[0];
+			long one = Save(bank, "One");
+			Save(bank, "Two");
+			BigBoss.CurrentPracticeBankID = bank;
+			using (Modals modals = new Modals(Modals.Answer(DialogResult.Yes), Modals.Answer(DialogResult.OK)))
+			using (frmDeletePract form = Ui.Show(new frmDeletePract()))
+			{
+				PracticeBanksDB.delPractice(one);
+				Ui.SelectRows(form, "dgPractice", 0);
+				Ui.Click(form, "Delete");
+				Assert.Equal(2, modals.Messages.Count);
+				Assert.Equal(1, Ui.Field<GridView>(form, "dvPractice").DataRowCount);
+			}
+		}
+
 		private static void Transfer(Form form, string grid, string button)
 		{
 			Ui.SelectRows(form, grid, 0, 1);
@@ -359,6 +399,17 @@ namespace Practices.Tests
 		}
 
 		[Fact]
+		public void TransferWithOneBankLeavesThePracticesAlone()
+		{
+			long bank = Fresh("Bank A")[0];
+			Save(bank, "One");
+			Save(bank, "Two");
+			using (frmPracticeDBTransfer form = Ui.Show(new frmPracticeDBTransfer()))
+				Transfer(form, "DrillList1", "MoveDown");
+			Assert.Equal("One,Two", Titles(bank));
+		}
+
+		[Fact]
 		public void TransferSportFilterNarrowsBothLists()
 		{
 			long[] banks = Fresh("Bank A", "Bank B");
@@ -402,6 +453,24 @@ namespace Practices.Tests
 			Assert.Equal("One,Two", Titles(banks[0]));
 			Assert.Equal(banks[0], PracticeBanksDB.getPracticeInfo(moved).BankID);
 			Assert.False(PracticeBanksDB.validatePractice(replaced) || File.Exists(PracticeFile(replaced)));
+		}
+
+		[Fact]
+		public void MergeStopsWholeOnAbortAndKeepsTheBanksLeft()
+		{
+			long[] banks = Fresh("Bank A", "Bank B", "Bank C");
+			Save(banks[0], "One");
+			Save(banks[1], "Two");
+			Save(banks[2], "One");
+			using (new Modals(Modals.Answer(DialogResult.Abort)))
+			using (frmPracticeBankSelect form = Ui.Show(new frmPracticeBankSelect()))
+			{
+				Ui.Field<CheckEdit>(form, "cEdMoveToAllSelect").Checked = true;
+				Ui.Click(form, "sbCont");
+			}
+			Assert.Equal(3, PracticeBanksDB.count());
+			Assert.Equal("One", Titles(banks[2]));
+			Assert.Equal("Two", Titles(banks[1]));
 		}
 
 		[Fact]

@@ -67,6 +67,12 @@ namespace Practices.Tests
 			Assert.Equal(banks[1], PracticeBanksDB.getPracticeBankID("Bank B"));
 			Assert.Equal(-1, PracticeBanksDB.getPracticeBankID("None"));
 			Assert.Throws<ConstraintException>(() => PracticeBanksDB.addPracticeBank(new PracticeBankItem(-1, "Bank A")));
+
+			PracticeBankItem withPractice = new PracticeBankItem(-1, "Bank D");
+			withPractice.addPractice(new PracticeItem(7, "Seven"));
+			PracticeBanksDB.addPracticeBank(withPractice);
+			Assert.Equal("Seven", Titles(withPractice.ID));
+			Assert.Equal("1", PracticeBanksDB.getPracticeBanksListWithDrills()[3]["NBDrills"]);
 		}
 
 		[Fact]

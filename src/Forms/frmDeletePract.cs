@@ -427,8 +427,11 @@ namespace QuabeLix.Practices.Forms
                         dvPracticesList.AllowNew = false;
                         dgPractice.DataSource = dvPracticesList;
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        // The error is shown and the list reloaded, since some practices may be gone.
+                        MessageBox.Show(ex.Message, Practices_Ressource.getStringValue("frmDeletePract.msgError.Practice.delete.Title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        DatabaseName_SelectedIndexChanged(null, null);
                     }
 
                 }

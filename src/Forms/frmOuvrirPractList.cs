@@ -78,6 +78,9 @@ namespace QuabeLix.Practices.Forms
 			cmbBank.DisplayMember = "PB_Title";
 			cmbBank.ValueMember = "PB_ID";
 			cmbBank.DataSource = dtvPractice;
+			// The bank asked for, when it exists, is selected and recorded as current and last used.
+			if (PracticeBanksDB.validatePracticeBank(IDBank))
+				cmbBank.SelectedValue = IDBank;
 
 			ColumnsWidth = new ColumnWidthInfo[1];
 			//&& restauration des largeurs de colonnes
@@ -442,6 +445,7 @@ namespace QuabeLix.Practices.Forms
 				{
 					this.DialogResult =DialogResult.Cancel;
 				}
+				BankSelForm.Dispose();
 			}
 
 			rgSportSelect.Properties.Items[0].Description = SportStrings.GetSubSportString(QuabelixVersion.progSport.SubSport);
@@ -679,6 +683,7 @@ namespace QuabeLix.Practices.Forms
 
 				QuabeLix.Practices.Forms.frmPracticePreview Fprw = new QuabeLix.Practices.Forms.frmPracticePreview(seance);
 				Fprw.ShowDialog();
+				Fprw.Dispose();
 
 			}
 		}

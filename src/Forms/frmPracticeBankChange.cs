@@ -401,6 +401,7 @@ namespace QuabeLix.Practices.Forms {
             } else {
                 frmPracticeDBTransfer transferForm = new frmPracticeDBTransfer();
                 transferForm.ShowDialog();
+                transferForm.Dispose();
                 this.dtvPractice = PracticeBanksDB.getPracticeBanksListWithDrills();
                 this.dtvPractice.AllowNew = false;
                 dgPractices.DataSource = dtvPractice;
@@ -415,6 +416,7 @@ namespace QuabeLix.Practices.Forms {
         private void simpleButton1_Click(object sender, System.EventArgs e) {
             frmDeletePract form = new frmDeletePract();
             form.ShowDialog();
+            form.Dispose();
             this.dtvPractice = PracticeBanksDB.getPracticeBanksListWithDrills();
             this.dtvPractice.AllowNew = false;
             dgPractices.DataSource = dtvPractice;
@@ -431,7 +433,9 @@ namespace QuabeLix.Practices.Forms {
             form.LabelText = labeltext;
             form.InitialValue = defaultval;
             form.StartPosition = FormStartPosition.CenterParent;
-            if (form.ShowDialog() != System.Windows.Forms.DialogResult.Cancel) {
+            System.Windows.Forms.DialogResult answer = form.ShowDialog();
+            form.Dispose();
+            if (answer != System.Windows.Forms.DialogResult.Cancel) {
                 if (form.Result != null) {
                     return form.Result;
                 }

@@ -320,6 +320,7 @@ namespace QuabeLix.Practices.Forms
 			bool					allYes = false;
 			bool					allNo = false;
 			bool					doptr;
+			bool					aborted = false;
 			long					counter = 0;
 			long					totalProc = 0;
 			int						counterProg = 0;
@@ -392,11 +393,11 @@ namespace QuabeLix.Practices.Forms
 								frmYesToAll frmAsk = new frmYesToAll(new Point(0,0), false, true, Practices_Ressource.getStringValue("frmPracticeDBTransfer.msgError.Practices.Select.Title.Duplicate"), Practices_Ressource.getStringValue("frmPracticeDBTransfer.msgError.Practices.overwrite"), true, true, true, true);
 								DialogResult dlgResult = frmAsk.ShowDialog();
 								
-								// Abort leaves only the loop over the current bank's practices;
-								// that bank is still deleted below and the outer loop goes on to
-								// the next bank.
+								// Abort stops the whole merge: the current bank and the banks
+								// not yet reached are kept with the practices left in them.
 								if (dlgResult == DialogResult.Abort) 
 								{
+									aborted = true;
 									break;
 								}
 
@@ -421,6 +422,8 @@ namespace QuabeLix.Practices.Forms
 								Application.DoEvents();
 							}
 						}
+						if (aborted)
+							break;
 
 						//Delete Practice Bank
 						PracticeBanksDB.delPracticeBank(long.Parse(dtwPracticeFrom["PB_ID"].ToString()));

@@ -969,17 +969,17 @@ namespace QuabeLix.Practices.Forms
 			{
 				//down: send from upper grid to lower grid
 				dvDrillListSend = this.dvDrillList1;
-				DrillIDSend = this.DBName1.SelectedValue.ToString();
+				DrillIDSend = Convert.ToString(this.DBName1.SelectedValue);
 				dvDrillListLoad = this.dvDrillList2;
-				DrillIDLoad = this.DBName2.SelectedValue.ToString();
+				DrillIDLoad = Convert.ToString(this.DBName2.SelectedValue);
 			}
 			else
 			{
 				//up: send from lower grid to upper grid
 				dvDrillListSend = this.dvDrillList2;
-				DrillIDSend = this.DBName2.SelectedValue.ToString();
+				DrillIDSend = Convert.ToString(this.DBName2.SelectedValue);
 				dvDrillListLoad = this.dvDrillList1;
-				DrillIDLoad = this.DBName1.SelectedValue.ToString();
+				DrillIDLoad = Convert.ToString(this.DBName1.SelectedValue);
 			}
 
 			//Disable controls at start
@@ -1060,10 +1060,9 @@ namespace QuabeLix.Practices.Forms
 						}
 						if (Yes)
 						{
-							// The handle is taken from the upper grid whatever the direction; it
-							// is only used to put the focus back on the upper list after the
-							// refresh.
-							MaxY = dvDrillList1.GetRowHandle(rows[i - 1]);
+							// The handle is taken from the sending grid; it is only used to put
+							// the focus back on the sending list after the refresh.
+							MaxY = dvDrillListSend.GetRowHandle(rows[i - 1]);
 							//Copy drill to existing bank
 							//First delete equivalent drill title in the mirror selected bank.
 							if (EqualDrillID > -1)
@@ -1094,8 +1093,8 @@ namespace QuabeLix.Practices.Forms
 						System.Windows.Forms.Application.DoEvents();
 					}
 					//Refresh
-					DBName1Refresh(MaxY);
-					DBName2Refresh(RowHandle);
+					DBName1Refresh(up_Down ? MaxY : RowHandle);
+					DBName2Refresh(up_Down ? RowHandle : MaxY);
 				}
 				catch (InvalidCollectionTaskException)
 				{

@@ -155,7 +155,7 @@ namespace QuabeLix.Practices.Forms
             // 
             this.cmdSave.Appearance.Font = new System.Drawing.Font("Tahoma", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.cmdSave.Appearance.Options.UseFont = true;
-            this.cmdSave.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.cmdSave.DialogResult = System.Windows.Forms.DialogResult.None;
             resources.ApplyResources(this.cmdSave, "cmdSave");
             this.cmdSave.LookAndFeel.UseDefaultLookAndFeel = false;
             this.cmdSave.LookAndFeel.UseWindowsXPTheme = true;
@@ -241,11 +241,13 @@ namespace QuabeLix.Practices.Forms
 			// Nothing is saved while no bank is selected, and the dialog stays open.
 			if(this.cmbBank.SelectedIndex >= 0)
 			{
+				// The title and bank are set on the session before SavePractice runs. A
+				// ConstraintException puts the earlier values back.
+				string oldTitle = seance.Title;
+				long oldIDBank = seance.IDBank;
 				try
 				{
 					seance.Title = this.txtTitle.Text;
-					// The title and bank are set on the session before SavePractice runs. A
-					// ConstraintException leaves those new values on the session.
 					seance.IDBank = int.Parse(cmbBank.SelectedValue.ToString());
 
 					// Definition du sport sur le quel le plan est originaire
@@ -261,6 +263,8 @@ namespace QuabeLix.Practices.Forms
 				}
 				catch (ConstraintException)
 				{
+						seance.Title = oldTitle;
+						seance.IDBank = oldIDBank;
 						MessageBox.Show("Error!");
 				}
 			}
@@ -281,9 +285,9 @@ namespace QuabeLix.Practices.Forms
 		private void frmSavePract_Load(object sender, System.EventArgs e)
 		{
             GlobalPrefs.setFormLocation(this);
-            // The handler is called once by hand so the overwrite label matches the bank that is
-            // selected at first.
-            cmbBank_SelectedIndexChanged(null, null);
+            // The handler is called once by hand so Save and the overwrite label match the title
+            // and the bank that is selected at first.
+            txtTitle_TextChanged(null, null);
 
 			// Definition du libelle du sport associé au plan
 			this.lblSportTag.Text = SportStrings.GetSubSportString(QuabelixVersion.progSport.SubSport);

@@ -109,6 +109,8 @@ namespace QuabeLix.Practices.Forms {
             foreach (SportInfo si in seance.SportsSupported) {
                 this.clbSportsSupport.SetItemChecked((int)ht[si.SubSport], true);
             }
+            // Save stays disabled while no sport is checked.
+            this.sbSave.Enabled = (this.clbSportsSupport.CheckedItems.Count > 0);
         }
 
         /// <summary>

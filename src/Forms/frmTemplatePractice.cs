@@ -242,11 +242,13 @@ namespace QuabeLix.Practices.Forms {
 
                     // on charge le logo qu'il n'est pas sauvegardé dans le fichier
                     if (this.seance.Entete.Sequence.leftLogo != null && this.seance.Entete.Sequence.leftLogo.Image == null) {
-                        this.seance.Entete.Sequence.leftLogo.TemplateLogoImage = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"));
+                        using (System.Drawing.Image logo = System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"))
+                            this.seance.Entete.Sequence.leftLogo.TemplateLogoImage = new System.Drawing.Bitmap(logo);
                         // The scale is reset for the newly loaded image.
                         this.seance.Entete.Sequence.leftLogo.ImgScale = 100;
                     } else if (this.seance.Entete.Sequence.leftLogo == null && this.seance.Entete.Sequence.rightLogo != null && this.seance.Entete.Sequence.rightLogo.Image == null) {
-                        this.seance.Entete.Sequence.rightLogo.TemplateLogoImage = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"));
+                        using (System.Drawing.Image logo = System.Drawing.Image.FromFile(PracticesPrefs.PracticesTemplatePath + "\\PrHdLg.tth"))
+                            this.seance.Entete.Sequence.rightLogo.TemplateLogoImage = new System.Drawing.Bitmap(logo);
                         this.seance.Entete.Sequence.rightLogo.ImgScale = 100;
                     }
 
