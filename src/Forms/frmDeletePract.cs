@@ -461,6 +461,7 @@ namespace QuabeLix.Practices.Forms
                     // The selection count only checks that something is picked.
                     frmPracticePreview frm = new frmPracticePreview(PracticeBanksDB.readPractice(long.Parse(dvPractice.GetDataRow(dvPractice.FocusedRowHandle)["PR_ID"].ToString())));
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
             }
         }

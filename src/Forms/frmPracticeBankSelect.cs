@@ -392,6 +392,7 @@ namespace QuabeLix.Practices.Forms
 							{
 								frmYesToAll frmAsk = new frmYesToAll(new Point(0,0), false, true, Practices_Ressource.getStringValue("frmPracticeDBTransfer.msgError.Practices.Select.Title.Duplicate"), Practices_Ressource.getStringValue("frmPracticeDBTransfer.msgError.Practices.overwrite"), true, true, true, true);
 								DialogResult dlgResult = frmAsk.ShowDialog();
+								frmAsk.Dispose();
 								
 								// Abort stops the whole merge: the current bank and the banks
 								// not yet reached are kept with the practices left in them.

@@ -927,6 +927,7 @@ namespace QuabeLix.Practices.Forms
 
 				frmPracticePreview frm = new frmPracticePreview(Practice);
 				frm.ShowDialog();
+				frm.Dispose();
 			}
 		}
 
@@ -943,6 +944,7 @@ namespace QuabeLix.Practices.Forms
 
 				frmPracticePreview frm = new frmPracticePreview(Practice);
 				frm.ShowDialog();
+				frm.Dispose();
 			}
 		}
 
@@ -1044,6 +1046,7 @@ namespace QuabeLix.Practices.Forms
 						{
 							QuabeLix.Utils.frmYesToAll frmQuestion = new QuabeLix.Utils.frmYesToAll(new Point(0, 0), false, true, Practices_Ressource.getStringValue("frmPracticeDBTransfer.msgError.Practices.Select.Title.Duplicate"), Practices_Ressource.getStringValue("frmPracticeDBTransfer.msgError.Practices.overwrite"), true, true, true, true);
 							DialogResult Answer = frmQuestion.ShowDialog();
+							frmQuestion.Dispose();
 							// Abort stops the whole loop at once; practices already handled stay
 							// transferred, and the lists are still refreshed below.
 							if (Answer == System.Windows.Forms.DialogResult.Abort)
