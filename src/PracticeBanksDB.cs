@@ -190,11 +190,10 @@ namespace QuabeLix.Practices
 				dtDB.Tables["tblPracticeBanks"].Rows.Add(row);
 
 				// The bank row must be saved before QuabeLixDB.LastID is read; updatePractices
-				// then stores the practice rows under that database ID.
+				// then stores and saves the practice rows under that database ID.
 				save();
 				BKpractice.ID = QuabeLixDB.LastID;
 				updatePractices(BKpractice);
-				save();
 
 				if(onPracticeBanksChanged != null)
 					onPracticeBanksChanged();

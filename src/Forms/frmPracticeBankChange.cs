@@ -401,7 +401,6 @@ namespace QuabeLix.Practices.Forms {
             } else {
                 frmPracticeDBTransfer transferForm = new frmPracticeDBTransfer();
                 transferForm.ShowDialog();
-                transferForm.Dispose();
                 this.dtvPractice = PracticeBanksDB.getPracticeBanksListWithDrills();
                 this.dtvPractice.AllowNew = false;
                 dgPractices.DataSource = dtvPractice;
