@@ -95,7 +95,7 @@ namespace QuabeLix.Practices
 			{
 				// dtDB is the shared QuabeLixDB dataset, not a copy, so disposing it in ResetDB or
 				// CloseDB disposes that dataset as well.
-				dtDB = dtDB = QuabeLixDB.curDataSet;
+				dtDB = QuabeLixDB.curDataSet;
 			}
 		}
         
@@ -338,7 +338,6 @@ namespace QuabeLix.Practices
 				data[i]["NBDrills"]=0;
 			}
 
-			DataTable dt = dtDB.Tables["tblPractices"];
 			DataRow	row;
 			DataRowView[] rowBank;
 			for(int i=0; i< dtDB.Tables["tblPractices"].Rows.Count; i++)
@@ -1077,7 +1076,7 @@ namespace QuabeLix.Practices
 			// The archive is written to a fixed name in the temp folder and deleted afterwards, so
 			// two exports running at once would share this file.
 			string tth = Path.GetTempPath()+"0"+PRACTICE_EXTENSION;
-			WritePractice((SeanceEntrainement)pract, tth);
+			WritePractice(pract, tth);
 			// Export info carries ID 0, since the session need not be stored in the database.
 			PracticeItem practice = new PracticeItem(0, pract.Title, pract.DatePractice, pract.NBDrills);
 			ZipPractice(tth, practice, sFilename, Templ);

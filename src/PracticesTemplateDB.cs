@@ -153,7 +153,7 @@ namespace QuabeLix.Practices
 
                     // The new ID is taken from QuabeLixDB.LastID after the save, not from the ID
                     // passed in.
-                    seance.ID = (long)QuabeLixDB.LastID;
+                    seance.ID = QuabeLixDB.LastID;
 
                     WritePractice(seance);
                     setTemplatePracticeSports(seance);
@@ -239,10 +239,10 @@ namespace QuabeLix.Practices
 
         private static void setTemplatePracticeSports(SeanceEntrainement seance)
         {
-            DataTable tp12 = dtDB.Tables["tblPracticeTemplatesSports"];
+            DataTable dtSports = dtDB.Tables["tblPracticeTemplatesSports"];
             // The sport rows for this template are replaced as a whole: old rows are deleted and
             // the current list is inserted.
-            foreach (DataRow dRow in tp12.Select("PT_ID=" + seance.ID.ToString()))
+            foreach (DataRow dRow in dtSports.Select("PT_ID=" + seance.ID.ToString()))
             {
                 dRow.Delete();
             }
@@ -325,7 +325,7 @@ namespace QuabeLix.Practices
         public static bool validateTemplatePractice(long id)
         {
 
-            return dtDB.Tables["tblPracticeTemplates"].Rows.Contains(id) ? true : false;
+            return dtDB.Tables["tblPracticeTemplates"].Rows.Contains(id);
         }
 
         public static long FindID(string title)
