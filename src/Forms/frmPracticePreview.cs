@@ -183,14 +183,14 @@ namespace QuabeLix.Practices.Forms
 		
 		private void frmPracticePreview_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			// Code 27 is Escape. Both KeyPress and KeyDown close the form on Escape.
-			if(e.KeyChar == 27)
+			// Both KeyPress and KeyDown close the form on Escape.
+			if(e.KeyChar == (char)Keys.Escape)
 				this.Close();
 		}
 
 		private void frmPracticePreview_KeyDown(object sender, KeyEventArgs e)
 		{
-				if(e.KeyValue == 27)
+				if(e.KeyCode == Keys.Escape)
 				this.Close();
 		}
 	}
