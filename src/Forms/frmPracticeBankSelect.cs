@@ -315,13 +315,13 @@ namespace QuabeLix.Practices.Forms
 
 		private void sbCont_Click(object sender, System.EventArgs e)
 		{
-			long					bankToKeepHandle = -1;
+			int						bankToKeepHandle = -1;
 			long					bankToKeep = -1;
 			bool					allYes = false;
 			bool					allNo = false;
-			bool					doptr;
+			bool					doMove;
 			bool					aborted = false;
-			long					counter = 0;
+			long					equalPracticeID = 0;
 			long					totalProc = 0;
 			int						counterProg = 0;
 
@@ -344,7 +344,7 @@ namespace QuabeLix.Practices.Forms
 				// The focused row is the bank that survives; every other row is emptied into it
 				// and then deleted.
 				bankToKeepHandle = dvPractices.FocusedRowHandle;
-				bankToKeep = long.Parse(dvPractices.GetDataRow((int)bankToKeepHandle)["PB_ID"].ToString());
+				bankToKeep = long.Parse(dvPractices.GetDataRow(bankToKeepHandle)["PB_ID"].ToString());
 				
 				//First of all: calculate number of elements to process
 				for (int i= dvPractices.DataRowCount-1; i>=0;i--)
@@ -378,15 +378,15 @@ namespace QuabeLix.Practices.Forms
 
 							// A result of -1 means no collision, and the practice is moved without
 							// asking the user.
-							counter = PracticeBanksDB.getMoveCollission(long.Parse(dtvPracticeFrom[j]["PR_ID"].ToString()),long.Parse(dtwPracticeFrom["PB_ID"].ToString()), bankToKeep);
-							doptr = false;
+							equalPracticeID = PracticeBanksDB.getMoveCollission(long.Parse(dtvPracticeFrom[j]["PR_ID"].ToString()),long.Parse(dtwPracticeFrom["PB_ID"].ToString()), bankToKeep);
+							doMove = false;
 
 							// Once "yes to all" is chosen every later duplicate is moved; once "no
 							// to all" is chosen no later duplicate is moved and the dialog is not
 							// shown again.
-							if (allYes || counter == -1)
+							if (allYes || equalPracticeID == -1)
 							{
-								doptr = true;
+								doMove = true;
 							}
 							else if (!allNo)
 							{
@@ -409,16 +409,16 @@ namespace QuabeLix.Practices.Forms
 
 								if (allYes || dlgResult == DialogResult.Yes)
 								{
-									doptr = true;
+									doMove = true;
 								}
 								Application.DoEvents();
 							}
-							if (doptr)
+							if (doMove)
 							{
 							    //Move Practice
 								// The practice of the same title in the kept bank gives way first.
-								if (counter > -1)
-									PracticeBanksDB.delPractice(counter);
+								if (equalPracticeID > -1)
+									PracticeBanksDB.delPractice(equalPracticeID);
 								PracticeBanksDB.movePractice(long.Parse(dtvPracticeFrom[j]["PR_ID"].ToString()),bankToKeep);
 								Application.DoEvents();
 							}
