@@ -690,7 +690,7 @@ namespace QuabeLix.Practices.Forms
 			this.Name = "frmPracticeDBTransfer";
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
-			this.Closed += new System.EventHandler(this.frmDrillDBTransfer_Closed);
+			this.Closed += new System.EventHandler(this.frmPracticeDBTransfer_Closed);
 			this.Load += new System.EventHandler(this.frmPracticeDBTransfer_Load);
 			((System.ComponentModel.ISupportInitialize)this._Image1_5).EndInit();
 			((System.ComponentModel.ISupportInitialize)this._Image1_6).EndInit();
@@ -793,7 +793,7 @@ namespace QuabeLix.Practices.Forms
 			DBName2_SelectedIndexChanged(null, new System.EventArgs());
 		}
 
-		private void frmDrillDBTransfer_Closed(System.Object sender, System.EventArgs e)
+		private void frmPracticeDBTransfer_Closed(System.Object sender, System.EventArgs e)
 		{
 			GlobalPrefs.saveFormConfig(this);
 			//============================================================
@@ -956,32 +956,31 @@ namespace QuabeLix.Practices.Forms
 			bool AllYes = false;
 			bool AllNo = false;
 			int Num = 0;
-			int Num2 = 0;
 			long EqualDrillID;
 			int[] rows;
 			DataRow row;
 
 			DevExpress.XtraGrid.Views.Grid.GridView dvDrillListSend;
 			DevExpress.XtraGrid.Views.Grid.GridView dvDrillListLoad;
-			string DrillIDSend;
-			string DrillIDLoad;
+			string BankIDSend;
+			string BankIDLoad;
 
 			//Set send and load grids
 			if (up_Down)
 			{
 				//down: send from upper grid to lower grid
 				dvDrillListSend = this.dvDrillList1;
-				DrillIDSend = Convert.ToString(this.DBName1.SelectedValue);
+				BankIDSend = Convert.ToString(this.DBName1.SelectedValue);
 				dvDrillListLoad = this.dvDrillList2;
-				DrillIDLoad = Convert.ToString(this.DBName2.SelectedValue);
+				BankIDLoad = Convert.ToString(this.DBName2.SelectedValue);
 			}
 			else
 			{
 				//up: send from lower grid to upper grid
 				dvDrillListSend = this.dvDrillList2;
-				DrillIDSend = Convert.ToString(this.DBName2.SelectedValue);
+				BankIDSend = Convert.ToString(this.DBName2.SelectedValue);
 				dvDrillListLoad = this.dvDrillList1;
-				DrillIDLoad = Convert.ToString(this.DBName1.SelectedValue);
+				BankIDLoad = Convert.ToString(this.DBName1.SelectedValue);
 			}
 
 			//Disable controls at start
@@ -993,8 +992,8 @@ namespace QuabeLix.Practices.Forms
 			this.DrillList2.Enabled = false;
 
 			//Get selected index on the load grid
-			int MaxY = 0;
-			int RowHandle = 0;
+			int SendRowHandle = 0;
+			int LoadRowHandle = 0;
 			// The handle that ends up kept is the last selected row of the target grid, so focus
 			// can be restored there after the refresh.
 			if (dvDrillListLoad.SelectedRowsCount > 0)
@@ -1002,7 +1001,7 @@ namespace QuabeLix.Practices.Forms
 				int[] LoadRows = dvDrillListLoad.GetSelectedRows();
 				foreach (int r in LoadRows)
 				{
-					RowHandle = dvDrillListLoad.GetRowHandle(r);
+					LoadRowHandle = dvDrillListLoad.GetRowHandle(r);
 				}
 			}
 
@@ -1022,8 +1021,6 @@ namespace QuabeLix.Practices.Forms
 			{
 				try
 				{
-					DataView dataView;
-					dataView = (DataView)(dvDrillListSend.DataSource);
 					rows = dvDrillListSend.GetSelectedRows();
 
 					// Rows are walked from the last selected index down to the first, so a move or
@@ -1035,7 +1032,7 @@ namespace QuabeLix.Practices.Forms
 						row = dvDrillListSend.GetDataRow(rows[i - 1]);
 
 						//Check if equivalent drill title in the load bank exists
-						EqualDrillID = PracticeBanksDB.getMoveCollission(long.Parse(row["PR_ID"].ToString()), long.Parse(DrillIDSend), long.Parse(DrillIDLoad));
+						EqualDrillID = PracticeBanksDB.getMoveCollission(long.Parse(row["PR_ID"].ToString()), long.Parse(BankIDSend), long.Parse(BankIDLoad));
 
 						//if yes, delete it only if user ask for it
 						if (AllYes || EqualDrillID == -1)
@@ -1065,7 +1062,7 @@ namespace QuabeLix.Practices.Forms
 						{
 							// The handle is taken from the sending grid; it is only used to put
 							// the focus back on the sending list after the refresh.
-							MaxY = dvDrillListSend.GetRowHandle(rows[i - 1]);
+							SendRowHandle = dvDrillListSend.GetRowHandle(rows[i - 1]);
 							//Copy drill to existing bank
 							//First delete equivalent drill title in the mirror selected bank.
 							if (EqualDrillID > -1)
@@ -1073,31 +1070,28 @@ namespace QuabeLix.Practices.Forms
 
 							if (move_Copy)
 							{
-								PracticeBanksDB.CopyPractice(long.Parse(row["PR_ID"].ToString()), long.Parse(DrillIDSend), long.Parse(DrillIDLoad));
+								PracticeBanksDB.CopyPractice(long.Parse(row["PR_ID"].ToString()), long.Parse(BankIDSend), long.Parse(BankIDLoad));
 							}
 							//Move drill to existing bank
 							else
 							{
-								PracticeBanksDB.movePractice(long.Parse(row["PR_ID"].ToString()), long.Parse(DrillIDLoad));
+								PracticeBanksDB.movePractice(long.Parse(row["PR_ID"].ToString()), long.Parse(BankIDLoad));
 							}
 
 							// Each transferred practice counts as one save toward the local and
 							// cloud backup counters.
 							GlobalPrefs.Backup_CurrentSaves++;
 							GlobalPrefs.CldBackup_CurrentSaves++;
-
-
-							Num2 += 1;
 						}
 						// Num counts every row looked at, skipped or not, so the progress bar
-						// reaches its maximum; Num2 counts only the rows actually transferred.
+						// reaches its maximum.
 						Num += 1;
 						this.progressBar1.Text = Num.ToString();
 						System.Windows.Forms.Application.DoEvents();
 					}
 					//Refresh
-					DBName1Refresh(up_Down ? MaxY : RowHandle);
-					DBName2Refresh(up_Down ? RowHandle : MaxY);
+					DBName1Refresh(up_Down ? SendRowHandle : LoadRowHandle);
+					DBName2Refresh(up_Down ? LoadRowHandle : SendRowHandle);
 				}
 				catch (InvalidCollectionTaskException)
 				{
