@@ -342,9 +342,9 @@ namespace QuabeLix.Practices.Forms {
                 // less.
                 if (PracticeBanksDB.count() > 1) {
                     DataRow row = this.dvPractices.GetDataRow(this.dvPractices.FocusedRowHandle);
-                    string temp = row["PB_Title"].ToString();
+                    string bankTitle = row["PB_Title"].ToString();
                     if (System.Windows.Forms.MessageBox.Show(Practices_Ressource.getStringValue("frmPracticeBankChange.msgError.Practice.Delete.label"),
-                            Practices_Ressource.getStringValue("frmPracticeBankChange.msgError.Practice.Delete.Title") + temp,
+                            Practices_Ressource.getStringValue("frmPracticeBankChange.msgError.Practice.Delete.Title") + bankTitle,
                             System.Windows.Forms.MessageBoxButtons.YesNo,
                             System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes) {
                         // The bar takes the Delete button's place and size, so progress appears
